@@ -20,16 +20,13 @@ using Android.Widget;
 using Android.Views;
 using Android.Net;
 using Android.OS;
-using Android.Database;
 using Android.Provider;
 using Android.App;
 using Android.Gms.Common;
 
 using RalteLor.Security;
 using RalteLor.Code;
-using RalteLor.LocUtilities.Classes;
 using static RalteLor.Code.AlertBox;
-using RalteLor.Code.iOS;
 using RalteLor.Utilities;
 
 namespace RalteLor
@@ -81,6 +78,7 @@ namespace RalteLor
 			int heightDpi = activity.Resources.Configuration.ScreenHeightDp;
 			int widthDpi = activity.Resources.Configuration.ScreenWidthDp;
 
+			wsURL = System.Environment.GetEnvironmentVariable("RALTELOR_WS_URL") ?? wsURL;
 			Globals.ws.Url = wsURL;
 			// 60000 ms, so a stalled VersionCheck reports back through its completed event as an
 			// error after about a minute.
@@ -236,8 +234,8 @@ namespace RalteLor
 			// "ScheduleData.xml"; each save overwrites the previous file.
 			string path = XMLFilesDir + mode.ToString() + ".xml";
 			// The write exception is not caught, so failure throws rather than returning false;
-			// true is the only value returned.
-			ds.WriteXml(path);
+			// true is the only value returned. The schema goes in with the data for LoadDataSet.
+			ds.WriteXml(path, XmlWriteMode.WriteSchema);
 			alert1 = new AlertBox(context, "", "Information Saved!", "OK", null, null);
 			return true;
 		}

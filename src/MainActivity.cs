@@ -39,7 +39,7 @@ namespace RalteLor
 		{
 			base.OnCreate(bundle);
 			// Set our view from the "main" layout resource
-			SetContentView(Resource.Layout.Main);
+			SetContentView(Resource.Layout.MainActivity);
 			Globals.Initialize(this);
 			SetupOutlets();
 			SetupTheme();

@@ -4,7 +4,6 @@ using Android.Content;
 using RalteLor;
 using RalteLor.Security;
 using Android.Widget;
-using Android.Media;
 using Android.Views;
 
 namespace RalteLor

@@ -664,6 +664,18 @@ namespace RalteLor
 			// aapt resource value: 0x7f0a0043
 			public const int notification_main_column_container = 2131361859;
 			
+			// aapt resource value: 0x7f0a0081
+			public const int PickerDateType_Background = 2131361921;
+			
+			// aapt resource value: 0x7f0a0082
+			public const int PickerDateType_buttonCancel = 2131361922;
+			
+			// aapt resource value: 0x7f0a0083
+			public const int PickerDateType_buttonDone = 2131361923;
+			
+			// aapt resource value: 0x7f0a0084
+			public const int PickerDateType_datePicker = 2131361924;
+			
 			// aapt resource value: 0x7f0a002f
 			public const int prgProgress = 2131361839;
 			
@@ -691,17 +703,68 @@ namespace RalteLor
 			// aapt resource value: 0x7f0a0045
 			public const int right_side = 2131361861;
 			
+			// aapt resource value: 0x7f0a0085
+			public const int RL3 = 2131361925;
+			
+			// aapt resource value: 0x7f0a0092
+			public const int rlProgress = 2131361938;
+			
 			// aapt resource value: 0x7f0a002c
 			public const int rlSpinner = 2131361836;
 			
 			// aapt resource value: 0x7f0a002d
 			public const int rlSpinner1 = 2131361837;
 			
+			// aapt resource value: 0x7f0a0091
+			public const int Schedule_rlProgress = 2131361937;
+			
+			// aapt resource value: 0x7f0a0086
+			public const int ScheduleItem_lblAddress = 2131361926;
+			
+			// aapt resource value: 0x7f0a0087
+			public const int ScheduleItem_lblCompany = 2131361927;
+			
+			// aapt resource value: 0x7f0a0088
+			public const int ScheduleItem_lblDateEnds = 2131361928;
+			
+			// aapt resource value: 0x7f0a0089
+			public const int ScheduleItem_lblDateStarts = 2131361929;
+			
+			// aapt resource value: 0x7f0a008a
+			public const int ScheduleItem_lblJob = 2131361930;
+			
+			// aapt resource value: 0x7f0a008b
+			public const int ScheduleItem_lblUnit = 2131361931;
+			
+			// aapt resource value: 0x7f0a008c
+			public const int ScheduleMain_buttonRefresh = 2131361932;
+			
+			// aapt resource value: 0x7f0a008d
+			public const int ScheduleMain_buttonUploadTimecard = 2131361933;
+			
+			// aapt resource value: 0x7f0a008e
+			public const int ScheduleMain_lstSchedule = 2131361934;
+			
+			// aapt resource value: 0x7f0a008f
+			public const int SchedulePrg_txtBottom = 2131361935;
+			
+			// aapt resource value: 0x7f0a0090
+			public const int SchedulePrg_txtTop = 2131361936;
+			
+			// aapt resource value: 0x7f0a0093
+			public const int scrollView = 2131361939;
+			
 			// aapt resource value: 0x7f0a0015
 			public const int scrollView1 = 2131361813;
 			
 			// aapt resource value: 0x7f0a007d
 			public const int signature = 2131361917;
+			
+			// aapt resource value: 0x7f0a0095
+			public const int signatureView = 2131361941;
+			
+			// aapt resource value: 0x7f0a0094
+			public const int siImageBackground = 2131361940;
 			
 			// aapt resource value: 0x7f0a0071
 			public const int spnQuestion1 = 2131361905;
@@ -738,6 +801,9 @@ namespace RalteLor
 			
 			// aapt resource value: 0x7f0a0004
 			public const int title = 2131361796;
+			
+			// aapt resource value: 0x7f0a0096
+			public const int txtAnswer = 2131361942;
 			
 			// aapt resource value: 0x7f0a0028
 			public const int txtAnswer1 = 2131361832;
@@ -777,6 +843,12 @@ namespace RalteLor
 			
 			// aapt resource value: 0x7f0a002e
 			public const int txtPrgTop = 2131361838;
+			
+			// aapt resource value: 0x7f0a0097
+			public const int txtProgressBottom = 2131361943;
+			
+			// aapt resource value: 0x7f0a0098
+			public const int txtProgressTop = 2131361944;
 			
 			// aapt resource value: 0x7f0a0026
 			public const int txtQuestion = 2131361830;
@@ -833,6 +905,9 @@ namespace RalteLor
 			
 			// aapt resource value: 0x7f030000
 			public const int AlertMessage = 2130903040;
+			
+			// aapt resource value: 0x7f030024
+			public const int AlertMessageScroll = 2130903076;
 			
 			// aapt resource value: 0x7f030001
 			public const int AlertMessageSmall = 2130903041;

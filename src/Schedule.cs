@@ -11,6 +11,7 @@ using System.Threading;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using RalteLor.Code;
 
 namespace RalteLor
 {
@@ -394,7 +395,7 @@ namespace RalteLor
                         Intent i = new Intent(this, typeof(Schedule_Item));
 
                         i.PutExtra("ScheduleID", row["ScheduleID"].ToString());
-                        i.PutExtra("Mode", (int)Schedule_Item.Modes.Edit_template_complete_for_view_data);
+                        i.PutExtra("Mode", (int)Schedule_Item.Mode.Completed);
 
                         StartActivityForResult(i, 0);
 
@@ -826,7 +827,7 @@ namespace RalteLor
             this.context = context;
 
             // Inflated without a parent, so layout parameters from the parent are not applied.
-            this.view = context.LayoutInflater.Inflate(Resource.Layout.Schedule_AdapterItem, null);
+            this.view = context.LayoutInflater.Inflate(Resource.Layout.Schedule_CellView, null);
 
             this.dr = row;
             SetupOutlets();

@@ -22,6 +22,7 @@ namespace RalteLor.Code
 			try
 			{
 				alert = new AlertDialog.Builder(context);
+                alert.SetTitle(Title);
                 alert.SetMessage(Message);
 
                 if (CancelText == null && AbortText == null)

@@ -406,7 +406,7 @@ namespace RalteLor.Code
             // MealHours is in hours; 0.5 shows as "30 mins", and zero shows "None" because
             // "{0:##}" would print an empty string.
             lblNotes.Text = "Important Shift Information!\r\n\r\n" + "Meal: " + (Convert.ToDouble(row["MealHours"]) == 0 ? "None" : string.Format("{0:##} mins", (60 * Convert.ToDouble(row["MealHours"])))) + "\n" + row["SpecialNotes"].ToString();
-            lblClockIn.Text = "Clocked In: " + (row["DateStarted"] == DBNull.Value ? "N/A" : Convert.ToDateTime(row["DateStarted"]).ToString("g"));
+            lblClockIn.Text = "Clocked In: " + (row["DateStarted"] == DBNull.Value || Convert.ToDateTime(row["DateStarted"]).Year == 1900 ? "N/A" : Convert.ToDateTime(row["DateStarted"]).ToString("g"));
             lblClockOut.Text = "Clocked Out: " + (row["DateEnded"] == DBNull.Value || Convert.ToDateTime(row["DateEnded"]).Year == 1900 ? "N/A" : Convert.ToDateTime(row["DateEnded"]).ToString("g"));
             lblLunchOut.Text = "Lunch Out: " + (row["DateLunchStarted"] != DBNull.Value && Convert.ToDateTime(row["DateLunchStarted"]).Year != 1900 ? Convert.ToDateTime(row["DateLunchStarted"]).ToString("g") : "N/A");
             lblLunchIn.Text = "Lunch In: " + (row["DateLunchEnded"] != DBNull.Value && Convert.ToDateTime(row["DateLunchEnded"]).Year != 1900 ? Convert.ToDateTime(row["DateLunchEnded"]).ToString("g") : "N/A");
@@ -604,12 +604,13 @@ namespace RalteLor.Code
 /// </summary>
 protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            // Did we just return from the AlertMessage activity.
-            if(data == null)
+            // Did we just return from the AlertMessage activity. The settings screens return no
+            // data and still go on to the retry below.
+            if(data == null && requestCode != (int)Mode.GPSSettings && requestCode != (int)Mode.ApplicationSettings)
                 return;
             // A result without "Pressed" counts as the right-hand button, which every step treats
             // as not agreeing.
-            AlertMessage.ButtonPressed Pressed = (AlertMessage.ButtonPressed)data.GetIntExtra("Pressed", (int)AlertMessage.ButtonPressed.Right);
+            AlertMessage.ButtonPressed Pressed = (AlertMessage.ButtonPressed)(data == null ? (int)AlertMessage.ButtonPressed.Right : data.GetIntExtra("Pressed", (int)AlertMessage.ButtonPressed.Right));
             base.OnActivityResult(requestCode, resultCode, data);
 
             switch ((Mode)requestCode)

@@ -45,7 +45,7 @@ namespace RalteLor.Code
         {
             base.OnCreate(savedInstanceState);
             imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
-            SetContentView(Resource.Layout.security_activation);
+            SetContentView(Resource.Layout.Security_Activation);
             SetupOutlets();
             SetupTheme();
             SetupEvents();
@@ -75,7 +75,7 @@ namespace RalteLor.Code
             txtPrgTop = FindViewById<TextView>(Resource.Id.txtPrgTop);
             txtPrgBottom = FindViewById<TextView>(Resource.Id.txtPrgBottom);
             rlProgress = FindViewById<RelativeLayout>(Resource.Id.rlProgress);
-            imageBackground = FindViewById<ImageView>(Resource.Id.imgBackground);
+            imageBackground = FindViewById<ImageView>(Resource.Id.imageBackground);
             txtEmail = FindViewById<EditText>(Resource.Id.txtEmail);
             txtSecurityCode = FindViewById<EditText>(Resource.Id.txtSecurityCode);
             txtPassword = FindViewById<EditText>(Resource.Id.txtPassword);

@@ -130,7 +130,7 @@ namespace RalteLor.Code
                     string[] arr = Globals.BuildCombo(dv, Intent.GetStringExtra("Question1"), Globals.ComboMode.String, out arraypos, true, " -- Select a Question -- ");
                     // connect arr to the spinner via the adapter:
                     arrQuestions = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, arr);
-                    arrQuestions.SetDropDownViewResource(Resource.Layout.CheckListViewItem);
+                    arrQuestions.SetDropDownViewResource(Resource.Layout.Spinner_DropDown_Item);
                     spnQuestion1.Adapter = arrQuestions;
                     spnQuestion1.SetSelection(arraypos);
 

@@ -23,7 +23,7 @@ namespace RalteLor.Code
             base.OnCreate(bundle);
 
             // Create your application here 
-            SetContentView(Resource.Layout.SelctMedia);
+            SetContentView(Resource.Layout.SelectMedia);
             SetupOutlets();
             SetupTheme();
             SetupLabels();
@@ -52,9 +52,21 @@ namespace RalteLor.Code
         }
         private void btnTakePhoto_Click(object sender, EventArgs e)
         {
+            ReturnSelected(1);
         }
         private void btnSelectPhoto_Click(object sender, EventArgs e)
         {
+            ReturnSelected(0);
+        }
+        /// <summary>
+        /// Returns the chosen source the way Cancel returns -1: 0 selects a photo, 1 takes one.
+        /// </summary>
+        private void ReturnSelected(int selected)
+        {
+            Intent intent = new Intent();
+            intent.PutExtra("Selected", selected);
+            SetResult(Result.Ok, intent);
+            Finish();
         }
         /// <summary>
         /// Cancel still returns Result.Ok, so callers must check for "Selected" == -1 to tell a
