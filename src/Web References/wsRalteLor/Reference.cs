@@ -19,7 +19,10 @@ namespace RalteLor.wsRalteLor {
     using System.Data;
     
     
-    /// <remarks/>
+    /// <remarks>
+    /// The app's screens overlap calls on one shared client, so each call without a state object
+    /// gets its own: the protocol refuses a second outstanding call under the same (null) state.
+    /// </remarks>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.42000")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -91,7 +94,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VersionCheckAsync(System.Data.DataSet ds) {
-            this.VersionCheckAsync(ds, null);
+            this.VersionCheckAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -120,7 +123,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void LoginAsync(System.Data.DataSet ds) {
-            this.LoginAsync(ds, null);
+            this.LoginAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -149,7 +152,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void MessagesAsync(System.Data.DataSet ds) {
-            this.MessagesAsync(ds, null);
+            this.MessagesAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -178,7 +181,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCNewUserAsync(System.Data.DataSet ds) {
-            this.VCNewUserAsync(ds, null);
+            this.VCNewUserAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -207,7 +210,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCCodesAsync(System.Data.DataSet ds) {
-            this.VCCodesAsync(ds, null);
+            this.VCCodesAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -236,7 +239,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCUserValidateAsync(System.Data.DataSet ds) {
-            this.VCUserValidateAsync(ds, null);
+            this.VCUserValidateAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -265,7 +268,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCForgotPasswordAsync(System.Data.DataSet ds) {
-            this.VCForgotPasswordAsync(ds, null);
+            this.VCForgotPasswordAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -294,7 +297,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCGetScheduleAsync(System.Data.DataSet ds) {
-            this.VCGetScheduleAsync(ds, null);
+            this.VCGetScheduleAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -323,7 +326,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCGetScheduleDetailsAsync(System.Data.DataSet ds) {
-            this.VCGetScheduleDetailsAsync(ds, null);
+            this.VCGetScheduleDetailsAsync(ds, new object());
         }
         
         /// <remarks/>
@@ -352,7 +355,7 @@ namespace RalteLor.wsRalteLor {
         
         /// <remarks/>
         public void VCAcceptScheduleAsync(System.Data.DataSet ds) {
-            this.VCAcceptScheduleAsync(ds, null);
+            this.VCAcceptScheduleAsync(ds, new object());
         }
         
         /// <remarks/>
