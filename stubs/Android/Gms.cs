@@ -11,7 +11,6 @@ namespace Android.Gms.Common
 	public class ConnectionResult : Java.Lang.Object
 	{
 		public const int Success = 0;
-		public int ErrorCode { get; }
 	}
 
 	/// <summary>Play services are always present on the console device.</summary>

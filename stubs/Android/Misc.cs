@@ -18,7 +18,6 @@ namespace Java.IO
 	{
 		public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
 		public string AbsolutePath { get; }
-		public string Path => AbsolutePath;
 		public override string ToString() => AbsolutePath;
 	}
 }
@@ -120,8 +119,6 @@ namespace Android.Graphics
 		public enum CompressFormat { Jpeg, Png, Webp }
 		internal readonly System.Drawing.Bitmap Image;
 		internal Bitmap(System.Drawing.Bitmap image) { Image = image; }
-		public int Width => Image.Width;
-		public int Height => Image.Height;
 
 		public bool Compress(CompressFormat format, int quality, Stream stream)
 		{

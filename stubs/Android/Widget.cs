@@ -63,17 +63,11 @@ namespace Android.Widget
 
 		public class ItemClickEventArgs : EventArgs
 		{
-			public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-			public AdapterView Parent { get; }
-			public View View { get; }
+			public ItemClickEventArgs(int position) { Position = position; }
 			public int Position { get; }
-			public long Id { get; }
 		}
 
-		public class ItemSelectedEventArgs : ItemClickEventArgs
-		{
-			public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
-		}
+		public class ItemSelectedEventArgs : ItemClickEventArgs { public ItemSelectedEventArgs(int position) : base(position) { } }
 
 		BaseAdapter adapter;
 		internal readonly List<View> Rows = new List<View>();       // row views kept, as a list recycles them
@@ -81,7 +75,7 @@ namespace Android.Widget
 		internal virtual void OnAdapterSet() { }
 
 		public event EventHandler<ItemClickEventArgs> ItemClick;
-		internal void PerformItemClick(int position) => ItemClick?.Invoke(this, new ItemClickEventArgs(this, RowView(position), position, adapter.GetItemId(position)));
+		internal void PerformItemClick(int position) => ItemClick?.Invoke(this, new ItemClickEventArgs(position));
 
 		/// <summary>The adapter's view for that row, handing back the row's previous view to recycle.</summary>
 		internal View RowView(int position)
@@ -95,21 +89,8 @@ namespace Android.Widget
 	{
 		protected AbsListView(Context context) : base(context) { }
 
-		public class ScrollEventArgs : EventArgs
-		{
-			public ScrollEventArgs(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount) { View = view; FirstVisibleItem = firstVisibleItem; VisibleItemCount = visibleItemCount; TotalItemCount = totalItemCount; }
-			public AbsListView View { get; }
-			public int FirstVisibleItem { get; }
-			public int VisibleItemCount { get; }
-			public int TotalItemCount { get; }
-		}
-
-		public class ScrollStateChangedEventArgs : EventArgs
-		{
-			public ScrollStateChangedEventArgs(AbsListView view, int scrollState) { View = view; ScrollState = scrollState; }
-			public AbsListView View { get; }
-			public int ScrollState { get; }
-		}
+		public class ScrollEventArgs : EventArgs { }
+		public class ScrollStateChangedEventArgs : EventArgs { }
 
 		public event EventHandler<ScrollEventArgs> Scroll;
 		public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
@@ -130,7 +111,7 @@ namespace Android.Widget
 		internal void Select(int position)
 		{
 			SetSelection(position);
-			ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, RowView(position), position, Adapter.GetItemId(position)));
+			ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
 		}
 	}
 }
