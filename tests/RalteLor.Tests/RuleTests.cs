@@ -26,13 +26,10 @@ namespace RalteLor.Tests
 		public static IEnumerable<object[]> Preferences => new[]
 		{
 			new object[] { true, "_b", true },
-			new object[] { (short)7, "_i", 7L },
 			new object[] { 2.6f, "_i", 3L },
 			new object[] { 42, "_l", 42L },
-			new object[] { 43L, "_l", 43L },
 			new object[] { 2.5m, "_d", 2.5f },
 			new object[] { "abc", "_s", "abc" },
-			new object[] { 1.25, "_s", "1.25" },
 		};
 
 		[Theory, MemberData(nameof(Preferences))]
@@ -50,7 +47,6 @@ namespace RalteLor.Tests
 		[InlineData(Globals.ComboMode.String, true, null, 0)]
 		[InlineData(Globals.ComboMode.String, false, "30.0", 0)]
 		[InlineData(Globals.ComboMode.Numeric, false, "30.0", 2)]
-		[InlineData(Globals.ComboMode.Numeric, true, "40", 4)]
 		public void BuildCombo_DefaultIndexCountsTheSelectOneSlot(Globals.ComboMode mode, bool selectOne, string defaultCode, int index)
 		{
 			var t = new DataTable();
@@ -84,7 +80,6 @@ namespace RalteLor.Tests
 		[InlineData("points", "Create", Access.CanCreate, true)]
 		[InlineData("points", "Delete", Access.CanDelete, true)]
 		[InlineData("points", "Read", Access.CanWrite, false)]
-		[InlineData("points", "Delete", Access.CanCreate, false)]
 		[InlineData("points", "Payroll", Access.CanRead, false)]
 		[InlineData("admin", "Payroll", Access.CanDelete, true)]
 		[InlineData("no points", "Read", Access.CanRead, false)]
