@@ -165,8 +165,9 @@ namespace RalteLor
 			dt.Rows.Add(dt.NewRow());
 			ds.Tables.Add(dt);
 
-			// The handler is added on every call and never removed, so calling this twice makes
-			// each later response run the handler twice.
+			// Removed before it is added, so however often this is called each response runs the
+			// handler once.
+			Globals.ws.VersionCheckCompleted -= Ws_VersionCheckCompleted;
 			Globals.ws.VersionCheckCompleted += Ws_VersionCheckCompleted;
 			Globals.ws.VersionCheckAsync(ds);
 		}
@@ -202,18 +203,20 @@ namespace RalteLor
 					{
 					Intent intent;
 					string appPackageName = Android.App.Application.Context.PackageName;
-					// Building the intent does not throw ActivityNotFoundException; that would
-					// only come from StartActivity, which sits outside this try.
+					// Without a store app StartActivity throws ActivityNotFoundException, and the
+					// store's web page is opened instead.
 					try
 					{
 						intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + appPackageName));
+						intent.AddFlags(ActivityFlags.NewTask);
+						Globals.activityMain.StartActivity(intent);
 					}
 					catch (ActivityNotFoundException)
 					{
 						intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://play.google.com/store/apps/details?id=" + appPackageName));
+						intent.AddFlags(ActivityFlags.NewTask);
+						Globals.activityMain.StartActivity(intent);
 					}
-					intent.AddFlags(ActivityFlags.NewTask);
-					Globals.activityMain.StartActivity(intent);
 				});
 			};
 			}
@@ -373,8 +376,7 @@ namespace RalteLor
 			ISharedPreferencesEditor editor = prefs.Edit();
 
 			// Dispatch uses the runtime type name. "system.int" and "system.float" never occur as
-			// type names, single goes to the _i branch, and double falls through to the string
-			// default.
+			// type names; single and double go to the _d branch with decimal.
 			switch (value.GetType().ToString().ToLower())
 			{
 				case "system.boolean":
@@ -382,16 +384,16 @@ namespace RalteLor
 					break;
 				case "system.int":
 				case "system.int16":
-				case "system.single":
 					editor.PutLong(prefName.ToLower() + "_i", Convert.ToInt32(value)).Commit();
 					break;
 				case "system.int32":
 				case "system.int64":
-					// Int64 values are passed through Convert.ToInt32, which throws
-					// OverflowException outside the int range.
-					editor.PutLong(prefName.ToLower() + "_l", Convert.ToInt32(value)).Commit();
+					// Kept as a long, so Int64 values outside the int range fit.
+					editor.PutLong(prefName.ToLower() + "_l", Convert.ToInt64(value)).Commit();
 					break;
 				case "system.decimal":
+				case "system.single":
+				case "system.double":
 				case "system.float":
 					editor.PutFloat(prefName.ToLower() + "_d", (float)Convert.ToDouble(value)).Commit();
 					break;
@@ -424,9 +426,9 @@ namespace RalteLor
 				}
 				else
 				{
-					// Numeric mode parses both sides, so an empty or non-numeric default or Code
-					// throws FormatException.
-					if (Convert.ToDouble(defaultValue) == Convert.ToDouble(dv[i]["Code"].ToString())) { defaultIndex = i + (ShowSelectOne ? 1 : 0); }
+					// Numeric mode parses both sides, so a non-numeric default or Code throws
+					// FormatException; an empty (or null) default matches no row.
+					if (defaultValue != "" && Convert.ToDouble(defaultValue) == Convert.ToDouble(dv[i]["Code"].ToString())) { defaultIndex = i + (ShowSelectOne ? 1 : 0); }
 				}
 			}
 			return values;

@@ -33,11 +33,11 @@ namespace RalteLor
         AlertBox alert;
         /// <summary>
         /// These fields are static, so they are shared by every instance of this screen and outlive
-        /// it.
+        /// it; the list view and its adapter are not, so they go with the screen.
         /// </summary>
-        static ListView lstSchedule = null;
+        ListView lstSchedule = null;
         static byte[] byteArr;
-        static Schedule_Adapter Adapter = null;
+        Schedule_Adapter Adapter = null;
 
         static DataTable dtSchedule = null;
         static DataView dv = new DataView();
@@ -47,7 +47,8 @@ namespace RalteLor
         DataSet dsOut;
         DataTable dtTmpOut;
         /// <summary>
-        /// Starts true, so the first successful upload is treated as coming from the stored file.
+        /// Set by each Upload Timecard tap, so every successful upload from here is treated as
+        /// coming from the stored file.
         /// </summary>
         bool FromStoredData = true;
         bool ErroredOnSave;
@@ -165,13 +166,17 @@ namespace RalteLor
             if (ds != null  && ds.DataSetName == "FSResults" && ds.Tables.Count == 1)
             {
                                 
-                dv.Table = ds.Tables["FSSchedule"];
-                // Newest shifts come first, ties ordered by name; the adapter sets the same sort
-                // on the same view.
-                dv.Sort = "DateStarts DESC, [Name]";
+                DataTable dtResults = ds.Tables["FSSchedule"];
 
                                 RunOnUiThread(() =>
                 {
+
+                                        // The shared view changes here, on the UI thread, where
+                                        // the list reads it.
+                                        dv.Table = dtResults;
+                                        // Newest shifts come first, ties ordered by name; the
+                                        // adapter sets the same sort on the same view.
+                                        dv.Sort = "DateStarts DESC, [Name]";
 
                                         Adapter = new Schedule_Adapter(this, dv);
 
@@ -186,7 +191,7 @@ namespace RalteLor
 
                 // An empty result means no shift is close enough to start yet, so the worker is
                 // told to call in.
-                if (dv.Count == 0)
+                if (dtResults.Rows.Count == 0)
                 {
                     RunOnUiThread(() =>
                     {
@@ -309,6 +314,7 @@ namespace RalteLor
             if (dsOut != null)
             {
 
+                FromStoredData = true;
                 SendData();
 
             }
@@ -411,8 +417,9 @@ namespace RalteLor
             DataView dvResults = new DataView(dv.Table);
 
             // Finds earlier shifts for the same client that end at or before this one starts;
-            // quotes in the client id are doubled to keep the filter valid.
-            dvResults.RowFilter = "CltID='" + row["CltID"].ToString().Replace("'", "''") + "' AND DateEnds<=#" + row["DateStarts"].ToString() + "#";
+            // quotes in the client id are doubled to keep the filter valid, and the date is written
+            // in the invariant form that the filter reads whatever the device's culture.
+            dvResults.RowFilter = "CltID='" + row["CltID"].ToString().Replace("'", "''") + "' AND DateEnds<=#" + Convert.ToDateTime(row["DateStarts"]).ToString(System.Globalization.CultureInfo.InvariantCulture) + "#";
             dvResults.Sort = "DateEnds DESC";
 
 

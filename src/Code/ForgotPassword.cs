@@ -114,7 +114,8 @@ namespace RalteLor.Code
 				imm.HideSoftInputFromWindow (txtQuestion.WindowToken, 0);
 			});
 
-			ds = e.Result;
+			// A failed or cancelled call has no result and is reported as no connection below.
+			ds = e.Error == null && !e.Cancelled ? e.Result : null;
 
 			if (ds != null && ds.DataSetName == "FSResults" && ds.Tables.Count == 1 && ds.Tables [0].Rows.Count > 0)
 			{
@@ -168,7 +169,7 @@ namespace RalteLor.Code
 					}
 				});
 			}
-			else if (ds.DataSetName == "FSSuccess")
+			else if (ds != null && ds.DataSetName == "FSSuccess")
 			{
 				RunOnUiThread (() => {
 					switch (ds.Tables [0].Rows [0] ["SuccessCode"].ToString ())
@@ -201,8 +202,11 @@ namespace RalteLor.Code
 			}
 			else
 			{
+				string message = ds != null && ds.Tables.Count > 0 && ds.Tables [0].Rows.Count > 0
+					? ds.Tables [0].Rows [0] ["Description"].ToString ()
+					: "It seems like your are not able to connect to the Service.\r\nPlease try again later.";
 				RunOnUiThread (() => {
-					alert = new AlertBox (this, "Error!", ds.Tables [0].Rows [0] ["Description"].ToString (), "OK", null, null);
+					alert = new AlertBox (this, "Error!", message, "OK", null, null);
 					alert.AlertClick += delegate (object sender1, AltertEventArgs button) {
 						alert = null;
 						Done ();
@@ -210,7 +214,8 @@ namespace RalteLor.Code
 				});
 			}
 
-			ds.Dispose ();
+			if (ds != null)
+				ds.Dispose ();
 			ds = null;
 		}
 

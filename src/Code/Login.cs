@@ -119,12 +119,17 @@ namespace RalteLor.Code
 				dtTable.Rows.Add (dtTable.NewRow ());
 				dsUP.Tables.Add (dtTable);
 
-				Globals.ws.LoginAsync (dsUP);
+				// Attached once however often Login is tapped, and before the call, so each reply is read once.
+				Globals.ws.LoginCompleted -= ws_LoginCompleted;
 				Globals.ws.LoginCompleted += ws_LoginCompleted;
+				Globals.ws.LoginAsync (dsUP);
 			}
 			catch (System.Exception)
 			{
-				alert = new AlertBox (this, "WARNING!", "You are NOT connected to the Internet!\r\nPlease correct and try again.", "OK", null, null);
+				RunOnUiThread (() => {
+					rlProgress.Visibility = ViewStates.Gone;
+					alert = new AlertBox (this, "WARNING!", "You are NOT connected to the Internet!\r\nPlease correct and try again.", "OK", null, null);
+				});
 			}
 		}
 
@@ -134,7 +139,8 @@ namespace RalteLor.Code
 				rlProgress.Visibility = ViewStates.Gone;
 			});
 			Globals.ws.LoginCompleted -= ws_LoginCompleted;
-			SaveUserInfo (e.Result);
+			// A failed call has no result: it is reported as no connection.
+			SaveUserInfo (e.Error == null && !e.Cancelled ? e.Result : null);
 		}
 
 		void SaveUserInfo (DataSet dsResults, bool SaveDataset = true)
@@ -151,6 +157,7 @@ namespace RalteLor.Code
 				Globals.Security.UserInfo.Misc3 = dsResults.Tables ["FSUser"].Rows [0] ["Misc3"].ToString ();
 				Globals.Security.UserInfo.Misc4 = dsResults.Tables ["FSUser"].Rows [0] ["Misc4"].ToString ();
 
+				Globals.Security.UserInfo.Access = null;
 				if (dsResults.Tables ["FSAccess"].Rows.Count > 0)
 				{
 					Globals.Security.UserInfo.Access = new clsSecurity.SecurityPoints[dsResults.Tables ["FSAccess"].Rows.Count];
@@ -181,7 +188,7 @@ namespace RalteLor.Code
 					Finish ();
 				});
 			}
-			else if (dsResults.DataSetName == "FSSuccess")
+			else if (dsResults != null && dsResults.DataSetName == "FSSuccess")
 			{
 				if (dsResults.Tables [0].Rows.Count == 1)
 				{
@@ -208,8 +215,11 @@ namespace RalteLor.Code
 			}
 			else
 			{
+				string message = dsResults != null && dsResults.Tables.Count > 0 && dsResults.Tables [0].Rows.Count > 0
+					? dsResults.Tables [0].Rows [0] ["Description"].ToString ()
+					: "You are NOT connected to the Internet!\r\nPlease correct and try again.";
 				RunOnUiThread (() => {
-					alert = new AlertBox (this, "", dsResults.Tables [0].Rows [0] ["Description"].ToString (), "OK", null, null);
+					alert = new AlertBox (this, "", message, "OK", null, null);
 				});
 			}
 		}

@@ -43,19 +43,22 @@ namespace RalteLor.Code
         private void Ws_MessagesCompleted(object sender, wsRalteLor.MessagesCompletedEventArgs e)
         {
 
-            ds = e.Result;
+            // A failed or cancelled call has no result.
+            ds = e.Error == null && !e.Cancelled ? e.Result : null;
 
             // Only a result named FSResults with exactly one table and at least one row replaces
-            // the cached messages; anything else keeps the previous set.
+            // the cached messages; anything else, a failed call included, keeps the previous set.
             if (ds != null && ds.DataSetName == "FSResults" && ds.Tables.Count == 1 && ds.Tables[0].Rows.Count > 0)
             {
+
+                // The copy is taken now because the shared ds field is overwritten by the next
+                // Initialize or completion.
+                DataSet copy = ds.Copy();
 
                 Globals.activityMain.RunOnUiThread(() =>
                 {
 
-                    // A copy is kept because the shared ds field is overwritten by the next
-                    // completion.
-                    dsMessages = ds.Copy();
+                    dsMessages = copy;
 
                 });           
 
@@ -65,14 +68,14 @@ namespace RalteLor.Code
 
         /// <summary>
         /// Returns the long description for the message, or an empty string when no row has a
-        /// matching Code.
+        /// matching Code or no messages have been loaded yet.
         /// </summary>
         public string Get(MessageID msgID)
         {
 
             // The filter uses the enum member name, so renaming a MessageID member changes which
             // server row it matches.
-            DataRow[] drSearch = dsMessages.Tables[0].Select("Code='" + Enum.GetName(typeof(MessageID), msgID) + "'");
+            DataRow[] drSearch = dsMessages == null ? new DataRow[0] : dsMessages.Tables[0].Select("Code='" + Enum.GetName(typeof(MessageID), msgID) + "'");
 
             if (drSearch.Length == 0)
             {

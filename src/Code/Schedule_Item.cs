@@ -345,8 +345,8 @@ namespace RalteLor.Code
                                 break;
 
                             case AltertEventArgs.AlertButton.Cancel:
-                                // "No Thanks" maps to Cancel here and deletes the stored file;
-                                // "Delete Data" maps to Yes or No and keeps it.
+                                // "Delete Data" maps to Cancel here and deletes the stored file;
+                                // "No Thanks" maps to No and keeps it.
                                 File.Delete(Globals.XMLFilesDir + Globals.StorageType.ScheduleData.ToString() + ".xml");
                                 break;
 
@@ -460,10 +460,11 @@ namespace RalteLor.Code
 
         private void BtnClockAction_Click(object sender, EventArgs e)
         {
-            // GetLastLocation may return null even while connected; the result is stored globally
-            // so SaveAcceptSchedule can read it.
+            // GetLastLocation throws on a client that has not connected yet, so it is asked only once
+            // connected, and may still return null; the result is stored globally so
+            // SaveAcceptSchedule can read it.
             if (apiClient != null)
-                Globals.GPSLocation = Android.Gms.Location.LocationServices.FusedLocationApi.GetLastLocation(apiClient);
+                Globals.GPSLocation = apiClient.IsConnected ? Android.Gms.Location.LocationServices.FusedLocationApi.GetLastLocation(apiClient) : null;
 
             if (apiClient != null && apiClient.IsConnected && Globals.GPSLocation != null)
             {
@@ -888,9 +889,12 @@ protected override void OnActivityResult(int requestCode, Result resultCode, Int
                         switch (button.Button)
                         {
                             case AltertEventArgs.AlertButton.OK:
-                                // Retry rebuilds dsOut with fresh times and the current position
-                                // rather than resending the old one.
-                                SaveAcceptSchedule();
+                                // Retry resends a stored timecard as it was; a fresh one is
+                                // rebuilt with fresh times and the current position.
+                                if (FromStoredData)
+                                    SendData();
+                                else
+                                    SaveAcceptSchedule();
                                 break;
 
                             case AltertEventArgs.AlertButton.No:

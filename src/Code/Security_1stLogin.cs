@@ -150,8 +150,8 @@ namespace RalteLor.Code
                 // handler is attached; the handler removes itself, so repeated submits do not
                 // stack handlers.
                 Globals.ws.VCNewUserCompleted += Ws_VCNewUserCompleted;
-                Globals.ws.VCNewUserAsync(ds);
                 Globals.ws.Timeout = 60000;
+                Globals.ws.VCNewUserAsync(ds);
                 txtPrgTop.Text = "Validating Login...";
                 txtPrgBottom.Text = "";
                 rlProgress.Visibility = ViewStates.Visible;
@@ -170,7 +170,8 @@ namespace RalteLor.Code
             // Unsubscribes first because Globals.ws is shared, and other screens attach their own
             // VCNewUserCompleted handlers.
             Globals.ws.VCNewUserCompleted -= Ws_VCNewUserCompleted;
-            ds = e.Result;
+            // A failed or cancelled call has no result and is reported as no connection below.
+            ds = e.Error == null && !e.Cancelled ? e.Result : null;
 
             RunOnUiThread(() => { rlProgress.Visibility = ViewStates.Gone; });
 
@@ -192,8 +193,11 @@ namespace RalteLor.Code
             }
             else
             {
+                string message = ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0
+                    ? ds.Tables[0].Rows[0]["Description"].ToString()
+                    : "It seems like your are not able to connect to the Service.\r\nPlease try again later.";
                 RunOnUiThread(() => {
-                    alert = new AlertBox(this, "Error!", ds.Tables[0].Rows[0]["Description"].ToString(), "OK");
+                    alert = new AlertBox(this, "Error!", message, "OK");
                     alert.AlertClick += (object sender1, AltertEventArgs button) => { alert = null; Done(); };
                 });
             }

@@ -184,8 +184,8 @@ namespace RalteLor.Code
             {
                 // submit to Web service
                 Globals.ws.VCUserValidateCompleted += Ws_VCUserValidateCompleted;
-                Globals.ws.VCUserValidateAsync(ds);
                 Globals.ws.Timeout = 60000;
+                Globals.ws.VCUserValidateAsync(ds);
 
                 // tell operator this may take a while         
                 txtPrgTop.Text = "Validating Passocde...";
@@ -241,9 +241,11 @@ namespace RalteLor.Code
             // one row; any other shape is shown as an error.
             if (ds != null && ds.DataSetName == "FSSuccess" && ds.Tables.Count == 1 && ds.Tables[0].Rows.Count == 1)
             {
+                // Read now: ds is disposed and set to null below, which may come before the UI work.
+                string description = ds.Tables[0].Rows[0]["Description"].ToString();
                 RunOnUiThread(() =>
                 {
-                    alert = new AlertBox(this, "Success!", ds.Tables[0].Rows[0]["Description"].ToString(),
+                    alert = new AlertBox(this, "Success!", description,
                         "OK");
                     alert.AlertClick += (sender1, button) =>
                     {

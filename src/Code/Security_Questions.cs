@@ -110,7 +110,8 @@ namespace RalteLor.Code
             Globals.ws.VCCodesCompleted -= Ws_VCCodesCompleted;
             RunOnUiThread(() => { rlProgress.Visibility = ViewStates.Gone; });
 
-            ds = e.Result;
+            // A failed or cancelled call has no result and is reported as no connection below.
+            ds = e.Error == null && !e.Cancelled ? e.Result : null;
             // Success requires a DataSet named "FSResults" with one table and at least one row.
             if (ds != null &&
                 ds.DataSetName == "FSResults" &&
@@ -147,7 +148,9 @@ namespace RalteLor.Code
             }
             else
             {
-                string description = ds.Tables[0].Rows[0]["Description"].ToString();
+                string description = ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0
+                    ? ds.Tables[0].Rows[0]["Description"].ToString()
+                    : "It seems like your are not able to connect to the Service.\r\nPlease try again later.";
                 RunOnUiThread(() => {
                     alert = new AlertBox(this, "Error!", description, "OK");
                     // After an error the screen closes once OK is tapped.
@@ -156,13 +159,17 @@ namespace RalteLor.Code
             }
             // Both DataView dv and the UI closure point to this table, so disposing the DataSet
             // here runs before the queued UI work.
-            ds.Dispose();
+            if (ds != null)
+                ds.Dispose();
             ds = null;
         }
+        /// <summary>
+        /// Closes the screen after an error; Canceled tells the caller that no questions were chosen.
+        /// </summary>
         void Done()
         {
             RemoveEvents();
-            SetResult(Result.Ok);
+            SetResult(Result.Canceled);
             imm.HideSoftInputFromWindow(txtAnswer1.WindowToken, HideSoftInputFlags.None);
             imm.HideSoftInputFromWindow(txtAnswer2.WindowToken, HideSoftInputFlags.None);
             imm.HideSoftInputFromWindow(txtAnswer3.WindowToken, HideSoftInputFlags.None);

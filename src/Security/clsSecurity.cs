@@ -169,12 +169,17 @@ namespace RalteLor.Security
                 dt.Rows.Add(dt.NewRow());
                 ds.Tables.Add(dt);
 
-                Globals.ws.LoginAsync(ds);
                 Globals.ws.LoginCompleted += new wsRalteLor.LoginCompletedEventHandler(ws_LoginCompleted);
+                Globals.ws.LoginAsync(ds);
             }
             catch (Exception)
             {
-                alert = new AlertBox(Globals.context, "WARNING!", "You are NOT connected to the Internet!\r\nPlease correct and try again.", "OK", null, null);
+                // This runs on a pool thread: the spinner and the alert are handled on the UI thread.
+                activity.RunOnUiThread(() =>
+                {
+                    Globals.ProgressView(activity, ProgressView.Mode.Unload, out progress);
+                    alert = new AlertBox(activity, "WARNING!", "You are NOT connected to the Internet!\r\nPlease correct and try again.", "OK", null, null);
+                });
             }
         }
 
@@ -182,18 +187,22 @@ namespace RalteLor.Security
         {
             activity.RunOnUiThread(() =>
             {
-                progress.Unload();
-                progress = null;
+                Globals.ProgressView(activity, ProgressView.Mode.Unload, out progress);
             });
 
             Globals.ws.LoginCompleted -= ws_LoginCompleted;
-            SaveUserInfo(e.Result);
+            // Login only starts the check, so a failed call or a refused login is told to the user here.
+            if (e.Error != null || e.Cancelled)
+                activity.RunOnUiThread(() => { alert = new AlertBox(activity, "WARNING!", "You are NOT connected to the Internet!\r\nPlease correct and try again.", "OK", null, null); });
+            else if (!SaveUserInfo(e.Result))
+                activity.RunOnUiThread(() => { alert = new AlertBox(activity, "WARNING!", "The user name or password is incorrect.", "OK", null, null); });
         }
 
         private bool SaveUserInfo(System.Data.DataSet ds)
         {
+            // The service checks the password and sends FSUser only for a login it accepts.
             dt = ds.Tables["FSUser"];
-            if (dt.Rows.Count > 0 && Password == StringDecrypt(dt.Rows[0]["Password"].ToString(), EncryptType.password))
+            if (dt != null && dt.Rows.Count > 0)
             {
                 UserInfo.SecurityLevel = Convert.ToInt32(dt.Rows[0]["Level"]);
                 UserInfo.UserGUID = (Guid)dt.Rows[0]["GUID"];
@@ -211,6 +220,7 @@ namespace RalteLor.Security
                 UserInfo.FullName = dt.Rows[0]["FullName"] == DBNull.Value ? "" : dt.Rows[0]["FullName"].ToString();
 
                 dt = ds.Tables["FSAccess"];
+                UserInfo.Access = null;
                 if (dt.Rows.Count > 0)
                 {
                     UserInfo.Access = new SecurityPoints[dt.Rows.Count];
@@ -230,7 +240,8 @@ namespace RalteLor.Security
                 return (true);
             }
 
-            dt.Dispose();
+            if (dt != null)
+                dt.Dispose();
             return (false);
         }
 

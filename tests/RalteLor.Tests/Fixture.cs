@@ -92,6 +92,9 @@ namespace RalteLor.Tests
 			service = null;
 		}
 
+		/// <summary>Holds the service (SIGSTOP) or lets it go on (SIGCONT): requests sent meanwhile wait for their replies.</summary>
+		public void Hold(bool hold) => Process.Start("kill", (hold ? "-STOP " : "-CONT ") + service.Id).WaitForExit();
+
 		public void Dispose()
 		{
 			Device.Reset();

@@ -72,6 +72,38 @@ namespace RalteLor.Tests
 		}
 
 		[Fact]
+		public void LogIn_TappedTwiceBeforeTheReply_OpensOneSchedule()
+		{
+			fx.Fresh();
+			fx.Launch();
+			Device.Type("txtUserName", "jdoe");
+			Device.Type("txtPassword", "Sunrise24");
+			fx.Hold(true);
+			Device.Tap("btnLogin");
+			Device.Tap("btnLogin");
+			fx.Hold(false);
+			Want("    0: ");
+			Device.Settle();
+			Assert.StartsWith("[MainActivity]", Device.Back());
+			Assert.Empty(Device.Crashes);
+		}
+
+		[Fact]
+		public void LogIn_NextUserWithoutAccessRows_KeepsNoneOfTheLastUsersAccess()
+		{
+			fx.Fresh("Users/sgarcia/UserGUID=3f2504e0-4f89-41d3-9a0c-0305e82c3399", "Users/sgarcia/Email=" + Sam, "Users/sgarcia/Password=Garden77");
+			fx.LogIn();
+			Assert.True(Globals.Security.CheckAccess("Timecard", clsSecurity.AccessType.CanWrite));
+			Device.Start("Login");
+			Device.Type("txtUserName", Sam);
+			Device.Type("txtPassword", "Garden77");
+			Device.Tap("btnLogin");
+			Want("[dialog] CLOCK IN UNAVAILABLE!");
+			Assert.Equal("Sam Garcia", Globals.Security.UserInfo.FullName);
+			Assert.False(Globals.Security.CheckAccess("Timecard", clsSecurity.AccessType.CanWrite));
+		}
+
+		[Fact]
 		public void Job03_SavedLogIn_LaterStartFillsLoginFromEncryptedPrefs()
 		{
 			fx.Fresh();
@@ -382,6 +414,19 @@ namespace RalteLor.Tests
 			Assert.False(File.Exists(fx.Timecard));
 			Assert.NotEqual(1900, ((DateTime)fx.Row("Shifts", "ScheduleID=1001")["DateStarted"]).Year);
 			Assert.Contains("<FacilityCommentsIn>All good</FacilityCommentsIn>", (string)fx.Row("Timecards", "ScheduleID=1001 AND Mode=0")["Request"]);
+
+			Device.Item(List, 3);                           // a second stored timecard, sent from the same screen
+			Want("lblCompany TextView \"Riverside Health\"");
+			fx.Stop();
+			ClockFlow();
+			Want("[dialog] Timed out!");
+			Device.Press("Try Later");
+			Assert.StartsWith("[Schedule]", Device.Press("OK"));
+			fx.Start();
+			Device.Tap("ScheduleMain_buttonUploadTimecard");
+			Assert.Contains("Clock Out at", Want("[dialog] Success"));
+			Assert.Contains("[dialog] Saved Timecard Uploaded", Device.Press("OK"));
+			Assert.False(File.Exists(fx.Timecard));
 			Assert.Empty(Device.Crashes);
 		}
 

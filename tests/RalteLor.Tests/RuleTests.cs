@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Emulation;
@@ -26,8 +28,8 @@ namespace RalteLor.Tests
 		public static IEnumerable<object[]> Preferences => new[]
 		{
 			new object[] { true, "_b", true },
-			new object[] { 2.6f, "_i", 3L },
-			new object[] { 42, "_l", 42L },
+			new object[] { 2.6f, "_d", 2.6f },
+			new object[] { 5000000000L, "_l", 5000000000L },
 			new object[] { 2.5m, "_d", 2.5f },
 			new object[] { "abc", "_s", "abc" },
 		};
@@ -47,6 +49,7 @@ namespace RalteLor.Tests
 		[InlineData(Globals.ComboMode.String, true, null, 0)]
 		[InlineData(Globals.ComboMode.String, false, "30.0", 0)]
 		[InlineData(Globals.ComboMode.Numeric, false, "30.0", 2)]
+		[InlineData(Globals.ComboMode.Numeric, true, null, 0)]
 		public void BuildCombo_DefaultIndexCountsTheSelectOneSlot(Globals.ComboMode mode, bool selectOne, string defaultCode, int index)
 		{
 			var t = new DataTable();
@@ -168,15 +171,25 @@ namespace RalteLor.Tests
 		}
 
 		[Theory]
-		[InlineData("Shifts/1004/DateEnded=2000-01-01T02:03:00", "[Schedule_Item]")]
-		[InlineData("Shifts/1004/DateStarted=1900-01-01T00:00:00", "You MUST Clock Out FULLY from the previous shift")]
-		public void Schedule_EarlierShiftOfSameClientMustBeStartedAndEnded(string earlierShift, string shown)
+		[InlineData("Shifts/1004/DateEnded=2000-01-01T02:03:00", "", "[Schedule_Item]")]
+		[InlineData("Shifts/1004/DateStarted=1900-01-01T00:00:00", "ko-KR", "You MUST Clock Out FULLY from the previous shift")]   // a device in Korea
+		public void Schedule_EarlierShiftOfSameClientMustBeStartedAndEnded(string earlierShift, string culture, string shown)
 		{
 			fx.Fresh(earlierShift);
 			fx.LogIn();
 			Assert.Contains("    2: Lakeside", Device.Screen());
-			Device.Item(List, 2);
-			Want(shown);
+			CultureInfo before = null;
+			Globals.activityMain.RunOnUiThread(() => { before = Thread.CurrentThread.CurrentCulture; if (culture != "") Thread.CurrentThread.CurrentCulture = new CultureInfo(culture); });
+			try
+			{
+				Device.Item(List, 2);
+				Want(shown);
+			}
+			finally
+			{
+				Globals.activityMain.RunOnUiThread(() => Thread.CurrentThread.CurrentCulture = before);
+				Device.Settle();
+			}
 		}
 
 		[Theory]
@@ -260,6 +273,76 @@ namespace RalteLor.Tests
 			}
 			Assert.False(File.Exists(fx.Timecard));
 			Assert.Equal(sent ? 1 : 0, fx.Store().Tables["Timecards"].Select("ScheduleID=1001 AND Mode=0").Length);
+		}
+
+		[Fact]
+		public void StoredTimecard_SendNowFails_TryAgainResendsTheStoredTimecard()
+		{
+			ClockInOffline(fx);
+			Device.Press("Try Later");
+			Device.Press("OK");
+			fx.Start();
+			Device.Item(List, 3);                           // another shift's screen offers the stored clock-in of 1001
+			Want("[dialog] Existing Shift Data Found!");
+			fx.Stop();
+			Device.Press("Send Now");
+			Want("[dialog] Timed out!");
+			fx.Start();
+			Device.Press("Try Again");
+			Assert.Contains("Clock In at", Want("[dialog] Success"));
+			DataTable cards = fx.Store().Tables["Timecards"];
+			Assert.Single(cards.Select("ScheduleID=1001 AND Mode=0"));
+			Assert.Empty(cards.Select("ScheduleID=1002"));
+		}
+
+		[Fact]
+		public void ServiceDown_SignInScreensSaySo_AndGoOn()
+		{
+			const string NoService = "It seems like your are not able to connect to the Service.";
+			fx.Fresh();
+			fx.Launch();
+			fx.Stop();
+			Device.Type("txtUserName", "jdoe");
+			Device.Type("txtPassword", "Sunrise24");
+			Device.Tap("btnLogin");
+			Assert.DoesNotContain("txtPrgTop", Want("You are NOT connected to the Internet!"));
+			Device.Press("OK");
+
+			Device.Tap("btnCreateAccount");
+			Device.Press("Agree");
+			Device.Type("txtLastName", "Garcia");
+			Device.Tap("btnSubmit");
+			Assert.Contains(NoService, Want("[dialog] Error!"));
+			Assert.StartsWith("[Login]", Device.Press("OK"));
+
+			Device.Tap("btnForgotPassword");
+			Device.Type("txtEmail", "jane.doe@example.com");
+			Device.Tap("btnSendPasscode");
+			Assert.Contains(NoService, Want("[dialog] Error!"));
+			Assert.StartsWith("[Login]", Device.Press("OK"));
+
+			fx.Open(typeof(Security_Activation), "Email", "jane.doe@example.com", "Password", "NOTACODE");
+			Device.Tap("btnSecurityQuestions");
+			Assert.Contains(NoService, Want("[dialog] Error!"));
+			Assert.Contains("You MUST Have ALL security questions filled in to proceed.", Device.Press("OK"));
+			Assert.Equal("Security_Activation", Device.TopActivity);
+			Assert.Empty(Device.Crashes);
+		}
+
+		[Fact]
+		public void Messages_EmptyBeforeLoading_FailedReloadKeepsTheLoadedTexts()
+		{
+			Assert.Equal("", new Messages().Get(Messages.MessageID.ScheduleItem_ScheduleNotFound));
+			fx.Fresh();
+			fx.LogIn();
+			Device.Settle();
+			string text = Globals.Messages.Get(Messages.MessageID.ScheduleItem_ConfirmHoursClockIn);
+			Assert.StartsWith("You are clocking IN at", text);
+			fx.Stop();
+			Globals.activityMain.RunOnUiThread(Globals.Messages.Initialize);
+			Device.Settle();
+			Assert.Equal(text, Globals.Messages.Get(Messages.MessageID.ScheduleItem_ConfirmHoursClockIn));
+			Assert.Empty(Device.Crashes);
 		}
 
 		[Fact]
