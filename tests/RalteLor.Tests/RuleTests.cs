@@ -301,6 +301,7 @@ namespace RalteLor.Tests
 			const string NoService = "It seems like your are not able to connect to the Service.";
 			fx.Fresh();
 			fx.Launch();
+			Device.Settle();                                // the version check is answered first
 			fx.Stop();
 			Device.Type("txtUserName", "jdoe");
 			Device.Type("txtPassword", "Sunrise24");
