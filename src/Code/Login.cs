@@ -119,7 +119,7 @@ namespace RalteLor.Code
 				dtTable.Rows.Add (dtTable.NewRow ());
 				dsUP.Tables.Add (dtTable);
 
-				// Attached once however often Login is tapped, and before the call, so each reply is read once.
+				// Attached once, before the call: however often Log In is tapped, one reply is read.
 				Globals.ws.LoginCompleted -= ws_LoginCompleted;
 				Globals.ws.LoginCompleted += ws_LoginCompleted;
 				Globals.ws.LoginAsync (dsUP);
