@@ -195,7 +195,7 @@ namespace RalteLor.Code
         private void BtnLeft_TouchUpInside(object sender, EventArgs e)
         {
             var intent = new Intent();
-            intent.PutExtra("Pressed", 0);
+            intent.PutExtra("Pressed", (int)ButtonPressed.Left);
             intent.PutExtra("Switch", chkSwitch.Checked);
             SetResult(Result.Ok, intent);
             Dispose();
@@ -205,7 +205,7 @@ namespace RalteLor.Code
         private void BtnMiddle_TouchUpInside(object sender, EventArgs e)
         {
             var intent = new Intent();
-            intent.PutExtra("Pressed", 1);
+            intent.PutExtra("Pressed", (int)ButtonPressed.Middle);
             intent.PutExtra("Switch", chkSwitch.Checked);
             SetResult(Result.Ok, intent);
             Dispose();
@@ -215,7 +215,7 @@ namespace RalteLor.Code
         private void BtnRight_TouchUpInside(object sender, EventArgs e)
         {
             var intent = new Intent();
-            intent.PutExtra("Pressed", 2);
+            intent.PutExtra("Pressed", (int)ButtonPressed.Right);
             intent.PutExtra("Switch", chkSwitch.Checked);
             SetResult(Result.Ok, intent);
             Dispose();

@@ -109,9 +109,9 @@ namespace RalteLor.Code
 
 			RunOnUiThread (() => {
 				rlProgress.Visibility = ViewStates.Gone;
-				imm.HideSoftInputFromWindow (txtAnswer.WindowToken, 0);
-				imm.HideSoftInputFromWindow (txtEmail.WindowToken, 0);
-				imm.HideSoftInputFromWindow (txtQuestion.WindowToken, 0);
+				imm.HideSoftInputFromWindow (txtAnswer.WindowToken, HideSoftInputFlags.None);
+				imm.HideSoftInputFromWindow (txtEmail.WindowToken, HideSoftInputFlags.None);
+				imm.HideSoftInputFromWindow (txtQuestion.WindowToken, HideSoftInputFlags.None);
 			});
 
 			// A failed or cancelled call has no result and is reported as no connection below.
@@ -224,9 +224,9 @@ namespace RalteLor.Code
 			RunOnUiThread (() => {
 				RemoveEvents ();
 				SetResult (Result.Ok);
-				imm.HideSoftInputFromWindow (txtAnswer.WindowToken, 0);
-				imm.HideSoftInputFromWindow (txtEmail.WindowToken, 0);
-				imm.HideSoftInputFromWindow (txtQuestion.WindowToken, 0);
+				imm.HideSoftInputFromWindow (txtAnswer.WindowToken, HideSoftInputFlags.None);
+				imm.HideSoftInputFromWindow (txtEmail.WindowToken, HideSoftInputFlags.None);
+				imm.HideSoftInputFromWindow (txtQuestion.WindowToken, HideSoftInputFlags.None);
 				Finish ();
 			});
 		}

@@ -227,12 +227,12 @@ namespace RalteLor.Code
 		void Globals_SecurityActivation ()
 		{
 			var intent = new Intent ();
-			intent.PutExtra ("Result", 3);
+			intent.PutExtra ("Result", (int)MainActivity.Mode.AccountActivation);
 			intent.PutExtra ("Email", txtUserName.Text);
 			intent.PutExtra ("Password", txtPassword.Text);
 			SetResult (Result.Ok, intent);
-			imm.HideSoftInputFromWindow (txtUserName.WindowToken, 0);
-			imm.HideSoftInputFromWindow (txtPassword.WindowToken, 0);
+			imm.HideSoftInputFromWindow (txtUserName.WindowToken, HideSoftInputFlags.None);
+			imm.HideSoftInputFromWindow (txtPassword.WindowToken, HideSoftInputFlags.None);
 			Finish ();
 		}
 
@@ -240,10 +240,10 @@ namespace RalteLor.Code
 		{
 			RemoveEvents ();
 			var intent = new Intent ();
-			intent.PutExtra ("Result", 5);
+			intent.PutExtra ("Result", (int)MainActivity.Mode.PasswordExpired);
 			SetResult (Result.Ok, intent);
-			imm.HideSoftInputFromWindow (txtUserName.WindowToken, 0);
-			imm.HideSoftInputFromWindow (txtPassword.WindowToken, 0);
+			imm.HideSoftInputFromWindow (txtUserName.WindowToken, HideSoftInputFlags.None);
+			imm.HideSoftInputFromWindow (txtPassword.WindowToken, HideSoftInputFlags.None);
 			Finish ();
 		}
 
@@ -265,8 +265,7 @@ namespace RalteLor.Code
 					{
 						intent.PutExtra ("PW", Globals.Security.StringDecrypt (Globals.GetPreference ("PW").ToString (), clsSecurity.EncryptType.Misc4));
 					}
-					var rc = 4;
-					StartActivityForResult (intent, rc);
+					StartActivityForResult (intent, (int)MainActivity.Mode.LoggedInAlready);
 				}
 			}
 		}

@@ -77,13 +77,12 @@ namespace RalteLor.Code
 					{
 						intent.PutExtra ("PW", Globals.Security.StringDecrypt (Globals.GetPreference ("PW").ToString (), clsSecurity.EncryptType.Misc4));
 					}
-					var rc = 4;
-					StartActivityForResult (intent, rc);
+					StartActivityForResult (intent, (int)MainActivity.Mode.LoggedInAlready);
 				}
 				else
 				{
 					var intent = new Intent (this, typeof (Login));
-					StartActivityForResult (intent, 2);
+					StartActivityForResult (intent, (int)MainActivity.Mode.Login);
 				}
 			}
 		}

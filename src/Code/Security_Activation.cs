@@ -286,10 +286,10 @@ namespace RalteLor.Code
             RemoveEvents();
             SetResult(Result.Ok);
 
-            imm.HideSoftInputFromWindow(txtPassword.WindowToken, 0);
-            imm.HideSoftInputFromWindow(txtPassword2.WindowToken, 0);
-            imm.HideSoftInputFromWindow(txtSecurityCode.WindowToken, 0);
-            imm.HideSoftInputFromWindow(txtEmail.WindowToken, 0);
+            imm.HideSoftInputFromWindow(txtPassword.WindowToken, HideSoftInputFlags.None);
+            imm.HideSoftInputFromWindow(txtPassword2.WindowToken, HideSoftInputFlags.None);
+            imm.HideSoftInputFromWindow(txtSecurityCode.WindowToken, HideSoftInputFlags.None);
+            imm.HideSoftInputFromWindow(txtEmail.WindowToken, HideSoftInputFlags.None);
 
             Finish();
         }
