@@ -352,10 +352,10 @@ namespace RalteLor
 						case "_i":
 							// Both _i and _l are written with PutLong in SetPreference, so both
 							// are read back as long.
-							o = prefs.GetLong(prefName.ToLower() + s, (int)-1);
+							o = prefs.GetLong(prefName.ToLower() + s, -1);
 							break;
 						case "_l":
-							o = prefs.GetLong(prefName.ToLower() + s, (long)-1);
+							o = prefs.GetLong(prefName.ToLower() + s, -1);
 							break;
 						case "_d":
 							o = prefs.GetFloat(prefName.ToLower() + s, 0.0F);

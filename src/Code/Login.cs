@@ -115,7 +115,7 @@ namespace RalteLor.Code
 				dtTable.Columns.Add ("MD", typeof (string)).DefaultValue = Android.OS.Build.Manufacturer + "-" + Android.OS.Build.Model;
 				dtTable.Columns.Add ("MO", typeof (string)).DefaultValue = "Android";
 				dtTable.Columns.Add ("MV", typeof (string)).DefaultValue = Android.OS.Build.VERSION.Codename + "|" + Android.OS.Build.VERSION.Release;
-				dtTable.Columns.Add ("MR", typeof (string)).DefaultValue = ((double)Resources.DisplayMetrics.WidthPixels / (double)Resources.DisplayMetrics.Density).ToString () + "x" + ((double)Resources.DisplayMetrics.HeightPixels / (double)Resources.DisplayMetrics.Density).ToString ();
+				dtTable.Columns.Add ("MR", typeof (string)).DefaultValue = ((double)Resources.DisplayMetrics.WidthPixels / Resources.DisplayMetrics.Density).ToString () + "x" + ((double)Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density).ToString ();
 				dtTable.Rows.Add (dtTable.NewRow ());
 				dsUP.Tables.Add (dtTable);
 

@@ -112,8 +112,7 @@ namespace RalteLor.Code
         {
             // Divides physical pixels by display density; for example, 1080 px at density 3.0
             // gives 360 dp.
-            int dp = (int)((pixelValue) / Resources.DisplayMetrics.Density);
-            return dp;
+            return (int)(pixelValue / Resources.DisplayMetrics.Density);
         }
         System.Data.DataSet ds = new System.Data.DataSet("FSClient");
         private void BtnSubmit_Click(object sender, EventArgs e)

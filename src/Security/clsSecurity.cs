@@ -406,9 +406,7 @@ namespace RalteLor.Security
                 newPass[counter] = pass[intArray[counter]];
             }
 
-            string newPassword = new string(newPass);
-
-            return newPassword;
+            return new string(newPass);
         }
     }
 }
