@@ -206,7 +206,7 @@ namespace RalteLor.Code
 							RunOnUiThread (() => {
 								alert = new AlertBox (this, "", dsResults.Tables [0].Rows [0] ["Description"].ToString (), "OK", null, null);
 								alert.AlertClick += delegate(object sender1, AltertEventArgs button) {
-									Globals_SecurityActivation ();
+									SecurityActivation ();
 								};
 							});
 							break;
@@ -224,7 +224,7 @@ namespace RalteLor.Code
 			}
 		}
 
-		void Globals_SecurityActivation ()
+		void SecurityActivation ()
 		{
 			var intent = new Intent ();
 			intent.PutExtra ("Result", (int)MainActivity.Mode.AccountActivation);

@@ -482,16 +482,16 @@ namespace RalteLor.Code
                     builder.SetPositiveButton("GPS Settings", (s, o) =>
                     {
                         GPS1stTry = false;
-                        Intent intent1 = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
+                        Intent intent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
                         // The Mode value is only a request code so OnActivityResult can tell which
                         // settings screen returned.
-                        StartActivityForResult(intent1, (int)Mode.GPSSettings);
+                        StartActivityForResult(intent, (int)Mode.GPSSettings);
                     });
                     builder.SetNeutralButton("FSMobile Settings", (s, o) =>
                     {
                         GPS1stTry = false;
-                        Intent intent1 = new Intent(Android.Provider.Settings.ActionApplicationSettings);
-                        StartActivityForResult(intent1, (int)Mode.ApplicationSettings);
+                        Intent intent = new Intent(Android.Provider.Settings.ActionApplicationSettings);
+                        StartActivityForResult(intent, (int)Mode.ApplicationSettings);
                     });
                     builder.SetNegativeButton("NO", (s, o) =>
                     {
@@ -570,21 +570,21 @@ namespace RalteLor.Code
                     break;
             }
 
-            Mode XMode;
+            Mode agreementMode;
             // Clock-in and clock-out come back under their Agreement codes; other modes come back
             // under their own value.
             switch (mode)
             {
                 case Mode.ClockIn:
-                    XMode = Mode.ClockInAgreement;
+                    agreementMode = Mode.ClockInAgreement;
                     break;
 
                 case Mode.ClockOut:
-                    XMode = Mode.ClockOutAgreement;
+                    agreementMode = Mode.ClockOutAgreement;
                     break;
 
                 default:
-                    XMode = mode;
+                    agreementMode = mode;
                     break;
             }
 
@@ -595,7 +595,7 @@ namespace RalteLor.Code
             if (mode == Mode.ClockOut)
                 intent.PutExtra("lblSwitch", "Adv");
 
-            StartActivityForResult(intent, (int)XMode);
+            StartActivityForResult(intent, (int)agreementMode);
         }
 
 
@@ -728,9 +728,9 @@ protected override void OnActivityResult(int requestCode, Result resultCode, Int
         /// </summary>
         private void FacilityInApprovalResult(AlertMessage.ButtonPressed button)
         {
-            Intent Intent = new Intent(this, typeof(Comments));
-            Intent.PutExtra("Label", Globals.Messages.Get(Messages.MessageID.ScheduleItem_FacilityInComments));
-            StartActivityForResult(Intent, (int)Mode.ClockInFacilityComments);
+            Intent intent = new Intent(this, typeof(Comments));
+            intent.PutExtra("Label", Globals.Messages.Get(Messages.MessageID.ScheduleItem_FacilityInComments));
+            StartActivityForResult(intent, (int)Mode.ClockInFacilityComments);
         }
 
         /// <summary>
@@ -782,15 +782,15 @@ protected override void OnActivityResult(int requestCode, Result resultCode, Int
         }
         private void FacilityApprovalResult(AlertMessage.ButtonPressed button)
         {
-            Intent Intent = new Intent(this, typeof(Comments));
-            Intent.PutExtra("Label", Globals.Messages.Get(Messages.MessageID.ScheduleItem_FacilityComments));
-            StartActivityForResult(Intent, (int)Mode.ClockOutFacilityComments);
+            Intent intent = new Intent(this, typeof(Comments));
+            intent.PutExtra("Label", Globals.Messages.Get(Messages.MessageID.ScheduleItem_FacilityComments));
+            StartActivityForResult(intent, (int)Mode.ClockOutFacilityComments);
         }
 
         private void GetFacilitySignature(Mode mode)
         {
-            Intent Intent = new Intent(this, typeof(SignaturePad));
-            StartActivityForResult(Intent, (int)mode);
+            Intent intent = new Intent(this, typeof(SignaturePad));
+            StartActivityForResult(intent, (int)mode);
         }
 
         /// <summary>
